@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class MapDataE1M2 : MonoBehaviour
+{
+    void Awake()
+    {
+        
+    }
+
+
+    void Update()
+    {
+        
+    }
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class textura_3 : MonoBehaviour
+{
+    public Texture one;
+    public Texture two;
+    public Texture three;
+
+
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Any value other than 1, 2 or 3 leaves the texture already shown unchanged.
+        if (Variable.Three == 1)
+            GetComponent<Renderer>().material.mainTexture = one;
+        else if (Variable.Three == 2)
+            GetComponent<Renderer>().material.mainTexture = two;
+        else if (Variable.Three == 3)
+            GetComponent<Renderer>().material.mainTexture = three;
+    }
+}

@@ -12,6 +12,10 @@ public class Gravity : MonoBehaviour
         _transform = transform;
         cc = GetComponent<CharacterController>();
     }
+    void FixedUpdate()
+    {
+        Move();
+    }
     void Move()
     {
         // Downward speed grows by gravityForce on every call and is never reset here.

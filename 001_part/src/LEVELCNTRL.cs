@@ -169,6 +169,9 @@ public abstract class LEVELCNTRL : MonoBehaviour
         waveTxt = waveObj.GetComponent<TextMeshProUGUI>();
         waveObj.SetActive(false);
         killsit = GameObject.Find("killsit").GetComponent<Text>();
+        civEscNumb = GameObject.Find("civEscNumb").GetComponent<Text>();
+        stagetxt = GameObject.Find("stagetxt").GetComponent<Text>();
+        round = GameObject.Find("round").GetComponent<Text>();
         // Subclasses set killsTarget before calling base.Start so that this label shows the right
         // target.
         killsit.text = "Kills: " + kills + "/" + killsTarget;
@@ -388,6 +391,10 @@ public abstract class LEVELCNTRL : MonoBehaviour
     {
         wpSet.SetActive(false);
         spawnPointSet = false;
+    }
+    void DisplayNextStage()
+    {
+        StartCoroutine(StageShow(stage));
     }
     /// <summary>
     /// Shows the banner for 4 seconds, then updates the round label. Run it with StartCoroutine.

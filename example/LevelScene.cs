@@ -59,12 +59,13 @@ public class LevelScene
         return scene;
     }
 
-    public void ThrowGrenade(Vector3 at)
+    public static GameObject ThrowGrenade(GameObject explosion, Vector3 at)
     {
         GrenadeExp grenade = new GameObject("Grenade").AddComponent<GrenadeExp>();
         grenade.explosion = explosion;
         grenade.transform.position = at;
         grenade.Explode();
+        return grenade.gameObject;
     }
 
     // Plays until the level is won or lost, or maxSeconds have gone, printing each label as it
@@ -75,7 +76,7 @@ public class LevelScene
         {
             Simulation.Step();
             if (Time.frameCount % 50 == 0 && level.enemiesList.Count > 0)
-                ThrowGrenade(level.enemiesList[0].transform.position);
+                ThrowGrenade(explosion, level.enemiesList[0].transform.position);
             foreach (Text label in labels)
                 Show(label.gameObject.name, label.text);
             Show("wave", level.waveTxt.text);

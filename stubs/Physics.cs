@@ -38,10 +38,10 @@ namespace UnityEngine
         {
             get
             {
-                for (Transform t = transform; t != null; t = t.parent)
-                    if (t.GetComponent<Rigidbody>())
-                        return t.GetComponent<Rigidbody>();
-                return null;
+                Rigidbody body = null;
+                for (Transform t = transform; !body && t != null; t = t.parent)
+                    body = t.GetComponent<Rigidbody>();
+                return body;
             }
         }
     }

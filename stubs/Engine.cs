@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine, not the engine: logging, PlayerPrefs kept in memory, rendering types
+// Stand-in for the Unity engine, not the engine: warnings and errors, PlayerPrefs kept in memory, rendering types
 // that only hold what is set on them, and the UI labels (UnityEngine.UI.Text, TMPro.TextMeshProUGUI).
 using System;
 using System.Collections.Generic;
@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     public static class Debug
     {
-        public static void Log(object message) => Console.WriteLine(message);
         public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
     }

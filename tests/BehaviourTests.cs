@@ -135,7 +135,10 @@ public class BehaviourTests : SceneTest
 
         move.TrackWaypoints();
         Assert.Equal(1, current.GetValue(move));
-        move.TrackWaypoints(); // the next would be the last, and wraps to 0 as written
+        move._waypoints[2].position = new Vector3(0, 0, 1);
+        move.TrackWaypoints(); // the last waypoint is visited too
+        Assert.Equal(2, current.GetValue(move));
+        move.TrackWaypoints(); // then it wraps to 0
         Assert.Equal(0, current.GetValue(move));
     }
 }

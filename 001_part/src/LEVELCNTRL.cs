@@ -372,7 +372,7 @@ public abstract class LEVELCNTRL : MonoBehaviour
                     spawnLoc = suitableLocs[newLoc];//overlapping
 
                 }
-                wpSet.transform.position = grouplocs[spawnLoc].transform.position; //set the spawn position to the waypoint of the chosen location and rotation to location
+                if (grouplocs.Length > 0) wpSet.transform.position = grouplocs[spawnLoc].transform.position; //set the spawn position to the waypoint of the chosen location and rotation to location
             }
             else
             {
@@ -382,8 +382,8 @@ public abstract class LEVELCNTRL : MonoBehaviour
             }
 
             wpSet.SetActive(true);
-            // While this is set, CreateEnemy places every enemy around grouplocs[spawnLoc] and
-            // ignores suitableLocs.
+            // While this is set, CreateEnemy places every enemy around grouplocs[spawnLoc] (_locs[spawnLoc]
+            // when there are no group locations) and ignores suitableLocs.
             spawnPointSet = true;
         }
     }

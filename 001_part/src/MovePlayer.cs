@@ -52,7 +52,7 @@ public class MovePlayer : MonoBehaviour
         {
             currentWaypoint++;
 
-            if (currentWaypoint >= _waypoints.Length - 1)
+            if (currentWaypoint >= _waypoints.Length)
             {
                 currentWaypoint = 0;
             }

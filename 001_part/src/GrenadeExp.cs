@@ -19,7 +19,7 @@ public class GrenadeExp : MonoBehaviour {
     public void Explode()
     {
 
-        GameObject expl = Instantiate(explosion, transform.position, Quaternion.identity);
+        Instantiate(explosion, transform.position, Quaternion.identity);
         Collider[] cs = Physics.OverlapSphere(transform.position, expRad);
         foreach (Collider c in cs)
         {

@@ -15,7 +15,7 @@ public abstract class LEVELCNTRL : MonoBehaviour
 {
     public bool isCity;
     public int levelNmbr;
-    public UnityEngine.GameObject[] grouplocs;
+    public GameObject[] grouplocs;
     [HideInInspector]
     public int ammoProb = 9;
     [HideInInspector] 
@@ -58,10 +58,10 @@ public abstract class LEVELCNTRL : MonoBehaviour
     public float getPlayerMult = 2f;
     [HideInInspector]
     public float getFriendMult = 1.5f;
-    protected UnityEngine.GameObject[] _locs;// locations to spawn around player
+    protected GameObject[] _locs;// locations to spawn around player
     protected List<int> suitableLocs;//list of locs that are suitable based on distancing
-    protected UnityEngine.GameObject enemy;// enemy var
-    public UnityEngine.GameObject wpSet; //the waypoints holder
+    protected GameObject enemy;// enemy var
+    public GameObject wpSet; //the waypoints holder
     protected Text killsTxt;
     protected Text civEscNumb;
     [HideInInspector]
@@ -125,7 +125,7 @@ public abstract class LEVELCNTRL : MonoBehaviour
     protected int killsTarget;
     protected bool speedAdj;
     protected GameObject canvas;
-    public List<UnityEngine.GameObject> enemiesList; //holds the current enemies
+    public List<GameObject> enemiesList; //holds the current enemies
     public Transform[] friends;
     public Transform friend;
     private bool spawnPointSet = false; //is the spawn point set?
@@ -199,7 +199,7 @@ public abstract class LEVELCNTRL : MonoBehaviour
     GameObject[] GetStaticObjects()
     {
         GameObject[] activeGameObjects = FindObjectsOfType(typeof(GameObject)) as GameObject[];
-        System.Collections.Generic.List<GameObject> statics = new System.Collections.Generic.List<GameObject>();
+        List<GameObject> statics = new List<GameObject>();
         for (int i = 0, length = activeGameObjects.Length; i < length; i++)
         {
             if (activeGameObjects[i].layer == 16)
@@ -510,7 +510,7 @@ public abstract class LEVELCNTRL : MonoBehaviour
     protected IEnumerator CreateEnemy(int type, float delay, int numb = 0, int weap = 0, float weapspeed = 0, float shootRange = 0, int accuracy = 0)//create an instance of an enemy for duration of method.
     {
         yield return new WaitForSeconds(delay);
-        UnityEngine.GameObject newEnemy;
+        GameObject newEnemy;
         if (!spawnPointSet)
         {
             newLoc = Random.Range(0, suitableLocs.Count); // shuffle suitable loc
@@ -620,7 +620,7 @@ public abstract class LEVELCNTRL : MonoBehaviour
         ai.OnCreate(Random.Range(speedMin, speedMax), kills);
         ai.SetFollowPlayer(huntProb);
     }
-    protected IEnumerator SetMovement(UnityEngine.GameObject newE)
+    protected IEnumerator SetMovement(GameObject newE)
     {
         yield return new WaitForSeconds(0.2f);
     }

@@ -45,7 +45,7 @@ public class OfficeAssault : LEVELCNTRL
         fightProb = 1; // probability that zombie will attempt to fight.
         huntProb = 1; // probability that zombie will hunt player if he/she is close.
         retaliationRad = 900;
-        waveTxt.text = "Day " + UnityEngine.PlayerPrefs.GetInt("curLevel");
+        waveTxt.text = "Day " + PlayerPrefs.GetInt("curLevel");
         waveObj.SetActive(true);
         // Entry n is the money dropped by the nth spawned enemy (totEnemiesNumb). Indices 2 and 4,
         // the third and fifth enemies, drop 10. With 5 entries, no more than 5 enemies may be

@@ -45,7 +45,7 @@ public class m1d2 : LEVELCNTRL
         huntProb = 1; // probability that zombie will hunt player if he/she is close.
         retaliationRad = 900;
 
-        waveTxt.text = "Day " + UnityEngine.PlayerPrefs.GetInt("curLevel");
+        waveTxt.text = "Day " + PlayerPrefs.GetInt("curLevel");
         waveObj.SetActive(true);
         // Only the first killsTarget (9) entries are assigned in the loop, and later entries keep
         // the default 0. Of the nine spawns, indices 1, 3, 6 and 8 drop 10.
